@@ -47,3 +47,6 @@ catch (InvalidOperationException ex)
 {
     Console.WriteLine("Mixed IDs: " + ex.Message);
 }
+
+Console.WriteLine("Projection that lists valets on a real server:");
+Console.WriteLine(Projections.Valets);

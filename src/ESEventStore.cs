@@ -37,7 +37,7 @@ namespace Common.EventStore
             // Blocks the constructor until the connection opens; KeepRetrying makes the client
             // retry connecting without limit.
             Task.Run(async () => await _conn.ConnectAsync()).Wait();
-            _pluralizationService = PluralizationService.CreateService(CultureInfo.CurrentCulture);
+            _pluralizationService = PluralizationService.CreateService(CultureInfo.GetCultureInfo("en-US"));
 
             _typeLookupAssemblies = typeLookupAssemblies;
         }

@@ -1,5 +1,5 @@
 // Stand-in for PluralizationService of .NET Framework's System.Data.Entity.Design, which .NET lacks.
-// The work is handed on to the PluralizeService.Core package.
+// The work is handed on to the PluralizeService.Core package, which knows English alone.
 using System.Globalization;
 
 namespace System.Data.Entity.Design.PluralizationServices
@@ -12,6 +12,10 @@ namespace System.Data.Entity.Design.PluralizationServices
 
         public static PluralizationService CreateService(CultureInfo culture)
         {
+            if (culture.TwoLetterISOLanguageName != "en")
+            {
+                throw new NotImplementedException($"Pluralization is not supported for culture '{culture.Name}'");
+            }
             return new PluralizationService();
         }
 

@@ -2,6 +2,7 @@ using Common.CQRS.Base;
 using Common.EventStore;
 using EventStore.ClientAPI;
 using Example;
+using System.Globalization;
 using System.Text;
 using Xunit;
 
@@ -115,6 +116,7 @@ namespace Tests
         {
             var ids = new[] { Guid.NewGuid(), Guid.NewGuid() };
             await Link(2008, ids);
+            CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
 
             Assert.Equal(ids.Select(id => id.ToString()), await Store(2008).GetIDListOf<Valet>());
         }

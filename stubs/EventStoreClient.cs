@@ -25,7 +25,7 @@ namespace EventStore.ClientAPI
 
     public record EventData(Guid EventId, string Type, bool IsJson, byte[] Data, byte[] Metadata);
 
-    public record RecordedEvent(string EventType, byte[] Data, DateTime Created);
+    public record RecordedEvent(Guid EventId, string EventType, byte[] Data, DateTime Created);
 
     public record ResolvedEvent(RecordedEvent Event);
 
@@ -96,7 +96,7 @@ namespace EventStore.ClientAPI
         public Task AppendToStreamAsync(string stream, int expectedVersion, IEnumerable<EventData> events)
         {
             var created = DateTime.UtcNow;
-            var recorded = events.Select(e => new RecordedEvent(e.Type, e.Data, created)).ToList();
+            var recorded = events.Select(e => new RecordedEvent(e.EventId, e.Type, e.Data, created)).ToList();
             lock (_streams)
             {
                 CheckVersion(stream, expectedVersion);

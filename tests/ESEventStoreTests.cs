@@ -49,6 +49,7 @@ namespace Tests
             var slice = await (await Connect(2002)).ReadStreamEventsForwardAsync("Valet-" + id, 0, 10, false);
             Assert.Equal(new[] { typeof(ValetHired).FullName, typeof(CarParked).FullName, typeof(CarParked).FullName },
                 slice.Events.Select(e => e.Event.EventType));
+            Assert.Equal(3, slice.Events.Select(e => e.Event.EventId).Distinct().Count());
         }
 
         [Fact]

@@ -49,9 +49,9 @@ namespace Common.EventStore
         public async Task<IEnumerable<string>> GetIDListOf<TAggregate>()
         {
             var aggregateTypeName = typeof(TAggregate).Name;
-            var aggregate = _pluralizationService.Pluralize(aggregateTypeName);
+            var streamID = _pluralizationService.Pluralize(aggregateTypeName);
 
-            var events = await _conn.ReadStreamEventsForwardAsync(aggregate, 0, 4000, false);
+            var events = await _conn.ReadStreamEventsForwardAsync(streamID, 0, 4000, false);
 
             // Each event's body is read as text naming the record stream, and the text after "@"
             // gives the ID.
@@ -62,16 +62,16 @@ namespace Common.EventStore
         {
             var streamID = typeof(TAggregate).Name + CATEGORY_DELIMITER + id;
             var events = new List<DomainEvent>();
-            var pageNo = 0;
+            var start = 0;
             StreamEventsSlice current;
             do
             {
-                // The start position is the event number taken from the previous slice, not a page
-                // count. With 200 per slice, the second read starts at 200.
-                current = await _conn.ReadStreamEventsForwardAsync(streamID, pageNo, 200, false);
+                // The start position is the event number taken from the previous slice. With 200 per
+                // slice, the second read starts at 200.
+                current = await _conn.ReadStreamEventsForwardAsync(streamID, start, 200, false);
                 events.AddRange(current.Events.Select(e => Deserialize(e.Event.EventType, e.Event.Data, e.Event.Created)));
 
-                pageNo = current.NextEventNumber;
+                start = current.NextEventNumber;
             } while (!current.IsEndOfStream);
 
             return events;

@@ -105,7 +105,7 @@ namespace Common.EventStore
             var expectedVersion = eventsLoaded == 0 ? ExpectedVersion.NoStream : eventsLoaded - 1;
             // The event type is stored as the .NET full type name so Deserialize can find it again
             // in the lookup assemblies.
-            var serialized = newEvents.Cast<dynamic>().Select(e => new EventData(Guid.NewGuid(), e.GetType().FullName, false, Serialize(e), null));
+            var serialized = newEvents.Select(e => new EventData(Guid.NewGuid(), e.GetType().FullName, false, Serialize(e), null));
 
             await _conn.AppendToStreamAsync(streamID, expectedVersion, serialized);
         }
